@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GetEventL : MonoBehaviour
+{
+
+	public BlacksmithManager hh;
+	
+	/// <summary>
+	/// Animation event target for the left side; it does nothing.
+	/// </summary>
+	public void Hit( ) 
+	{
+	}
+	
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class GetEventR : MonoBehaviour
+{
+
+	public BlacksmithManager hh;
+	
+	/// <summary>
+	/// Animation event target for the right side; it only writes to the log.
+	/// </summary>
+	public void Hit() 
+	{		
+		Debug.Log(" !!!!!!");
+
+	}
+	
+}
