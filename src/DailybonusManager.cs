@@ -223,7 +223,7 @@ public class DailybonusManager : MonoBehaviour {
 					newBonusWaiting = true;
 					if (popupDailyBonusIsOpen == true) {
 						StartCoroutine(AddNewBonus());
-					} else if (guiManager.stateGame == GUIManager.StateGame.HallWindow) {
+					} else if (guiManager.stateGame == StateGame.inMenu) {
 						StartCoroutine(ShowWindowDailyBonus());
 					}
 					timerFormatted = "00h 00m 00s";

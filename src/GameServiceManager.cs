@@ -192,6 +192,8 @@ public class GameServiceManager : MonoBehaviour
 		ZPlayerPrefs.SetString("PlayerName", S.playerName);
 		textNameHeroMenu.text = S.playerName.ToUpper();
 
+		StartCoroutine(GetSmalPhoto());
+
 	}
 	
 	IEnumerator GetSmalPhoto()

@@ -19,7 +19,7 @@ public class HammerManager : MonoBehaviour
 	
 	public void EventHitHammerMenu()
 	{
-		if(guiManager.stateGame == StateGame.menuNormal)
+		if(guiManager.stateGame == StateGame.inMenu)
 		{
 			animatorBoxMenu.SetTrigger("hit_red_ok_menu");
 		}
