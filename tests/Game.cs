@@ -72,11 +72,11 @@ public class Game
 	}
 
 	/// <summary>
-	/// Leaves the menu, strikes right the given number of times, then wrong, and waits for the result.
+	/// Starts a round (from the menu), strikes right the given number of times, then wrong, and waits for the result.
 	/// </summary>
-	public string PlayToResult(int strikes)
+	public string PlayToResult(int strikes, string start = "call GUIManager.ShowMenu false")
 	{
-		string shown = Type("call GUIManager.ShowMenu false", "wait 4.5");
+		string shown = Type(start, "wait 4.5");
 		for (int i = 0; i < strikes; i++)
 		{
 			shown += Strike();
