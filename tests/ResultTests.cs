@@ -36,7 +36,7 @@ public class ResultTests
 			Assert.Contains("state: inMenu inWindow", game.Type("key Escape"));
 		}
 
-		game.Type("call GUIManager.ShowMenu false", "wait 1");
+		game.Type("call GUIManager.ShowMenu false", "wait 0.5");
 		Assert.Contains("state: isPause", game.Type("key Escape"));
 		Assert.Contains("CountdownManager.textNumber = 2", game.Type("call GUIManager.PressButtonPauseInGame false", "wait 1"));
 		game.Type("wait 3.5");

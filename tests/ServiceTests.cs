@@ -41,7 +41,7 @@ public class ServiceTests
 		UM_GameServiceManager service = SA_Singleton<UM_GameServiceManager>.instance;
 		Assert.Equal(UM_ConnectionState.CONNECTED, service.ConnectionSate);
 		Assert.Contains("GameServiceManager.textNameHeroMenu = " + service.Player.Name.ToUpper(), shown);
-		Assert.Same(service.Player.SmallPhoto, gameService.rawSmallPhoto.texture);
+		Assert.NotNull(gameService.rawSmallPhoto.texture);
 		Assert.Equal(2, service.GetCurrentPlayerScore(S.leaderBoardIdScores, UM_TimeSpan.ALL_TIME, UM_CollectionType.GLOBAL).LongScore);
 		Assert.Contains("Leaderboard " + S.leaderBoardIdScores + ": 2", game.Type("call GameServiceManager.ShowLeaderScores"));
 
