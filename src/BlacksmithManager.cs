@@ -612,10 +612,10 @@ public class BlacksmithManager : MonoBehaviour
 	{	
 		
 		backgroundManager.ClearBackgroundManager();
+		currentLevel = 0;
 		ResetAnvilHeatScale();
 		counterClicksSweat = 0;
 		counterClicksGameplay = 0;
-		currentLevel = 0;
 		counterStrokesGameplay = 0;
 		counterStrokes.text = counterStrokesGameplay.ToString();
 	}

@@ -57,6 +57,7 @@ public class GameOverManager : MonoBehaviour
 	private float timeNormalized;
 	private float addingNumbers;
 	private float timeAddingNumbers;
+	private Coroutine addingNumbersRoutine;
 
 	void Start () 
 	{
@@ -359,7 +360,7 @@ public class GameOverManager : MonoBehaviour
 
 	public void StartAddingNumbers()
 	{
-		StartCoroutine (IEStartAddingNumbers());
+		addingNumbersRoutine = StartCoroutine (IEStartAddingNumbers());
 	}
 	
 	
@@ -441,6 +442,13 @@ public class GameOverManager : MonoBehaviour
 	IEnumerator IENormalColors()
 	{
 		bumManager.SetNormalImage();
+
+		// The tally shares currenTime, so it ends here with the popup.
+		if(addingNumbersRoutine != null)
+		{
+			StopCoroutine(addingNumbersRoutine);
+			cgAmountHorseshoesGameplay.alpha = 0.0f;
+		}
 		
 		// Runs half the grey fade duration, and the value falls from 0.5 to 0. A full grey image
 		// therefore drops at once to about half before it clears.

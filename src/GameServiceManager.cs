@@ -55,10 +55,12 @@ public class GameServiceManager : MonoBehaviour
 		// flags.
 		if(localBestCounterStrokesGameplay != -1)
 		{
+			localBestCounterStrokesGameplay = -1;
 			SubmitScore();
 		}
 		if(localBestTimeGameplay != -1)
 		{
+			localBestTimeGameplay = -1;
 			SubmitTimeGameplay();
 		}
 		
@@ -103,7 +105,7 @@ public class GameServiceManager : MonoBehaviour
 		}
 			
 			
-		// A handler is added on every submit, so after n submits each result is logged n times.
+		UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
 		UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(S.leaderBoardIdScores, S.bestCounterStrokesGameplay);
 
@@ -122,6 +124,7 @@ public class GameServiceManager : MonoBehaviour
 		}
 			
 		
+		UM_GameServiceManager.ActionScoreSubmitted -= HandleActionScoreSubmitted;
 		UM_GameServiceManager.ActionScoreSubmitted += HandleActionScoreSubmitted;
 		SA_Singleton<UM_GameServiceManager>.instance.SubmitScore(S.leaderBoardIdTime, (S.bestTimeGameplay/1000));
 		
@@ -182,8 +185,7 @@ public class GameServiceManager : MonoBehaviour
 	void OnPlayerConnected() 
 	{
 	
-		// .Milliseconds is only the 0–999 component of the elapsed time, not the total.
-		logManager.LogEvent("Player connected", "Player name: " + SA_Singleton<UM_GameServiceManager>.instance.Player.Name, "Player id: " + SA_Singleton<UM_GameServiceManager>.instance.Player.PlayerId, (int)(System.DateTime.Now - S.launchDateGame).Milliseconds);
+		logManager.LogEvent("Player connected", "Player name: " + SA_Singleton<UM_GameServiceManager>.instance.Player.Name, "Player id: " + SA_Singleton<UM_GameServiceManager>.instance.Player.PlayerId, (int)(System.DateTime.Now - S.launchDateGame).TotalMilliseconds);
 		
 		S.playerId = SA_Singleton<UM_GameServiceManager>.instance.Player.PlayerId;
 		ZPlayerPrefs.SetString("PlayerId", S.playerId);
@@ -207,7 +209,7 @@ public class GameServiceManager : MonoBehaviour
 		}
 		
 		S.playerSmallPhoto = SA_Singleton<UM_GameServiceManager>.instance.Player.SmallPhoto;
-		ZPlayerPrefs.SetString("PlayerName", S.playerSmallPhoto.ToString());
+		ZPlayerPrefs.SetString("PlayerSmallPhoto", S.playerSmallPhoto.ToString());
 		
 		rawSmallPhoto.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		rawSmallPhoto.texture = S.playerSmallPhoto;

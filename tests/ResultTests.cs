@@ -15,12 +15,15 @@ public class ResultTests
 		game.Strike();
 		Assert.Equal(4, game.Get<BlacksmithManager>().counterStrokesGameplay);
 
+		S.amountHorseshoeGameplay = 100;
 		game.Strike(false);
-		game.Type("wait 6");
+		game.Type("wait 4");
 		string shown = game.Type("call GameOverManager.PressButtonReturn");
 		Assert.Contains("state: inGameIntro", shown);
 		Assert.Contains("CountdownManager.textNumber = 3", shown);
 		Assert.Equal(0, game.Get<BlacksmithManager>().counterStrokesGameplay);
+		Assert.Equal(0f, game.Get<GameOverManager>().cgAmountHorseshoesGameplay.alpha);
+		Assert.DoesNotContain("GameOverManager.animatorButtonGetExtra > show", game.Type("wait 3"));
 
 		game.PlayToResult(1, "wait 0");
 		Assert.Contains("state: inMenu inWindow", game.Type("call GameOverManager.GoToMenu", "wait 1"));

@@ -35,6 +35,10 @@ public class RoundTests
 		Assert.Contains("GameOverManager.textAmountHorseshoesGame = " + (5 + horseshoes), shown);
 		Assert.Equal(5 + horseshoes, S.amountHorseshoeGame);
 
+		game.Type("call GameOverManager.PressButtonReturn", "wait 4.5");
+		game.Strike();
+		Assert.InRange(game.Get<BlacksmithManager>().imageKowadloCzerwone.fillAmount, 0.55f, 0.57f);
+
 		game.Start();
 		Assert.Equal(10, S.bestCounterStrokesGameplay);
 		Assert.Equal(5 + horseshoes, S.amountHorseshoeGame);
