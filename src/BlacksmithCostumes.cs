@@ -9,13 +9,13 @@ public class BlacksmithCostumes : MonoBehaviour
 	public GroupSprite blacksmith;
 	public CostumePath[] costumesString;
 
-	public Sprite myFruit;
+	public Sprite sprite;
 	public string path = "Sprites/Graphics_3";
 
 	void Start () 
 	{
 		// The path is relative to a Resources folder and has no file extension.
-		myFruit = Resources.Load<Sprite>(path);
+		sprite = Resources.Load<Sprite>(path);
 	}
 
 	public void SetCostumes(int i)

@@ -3,7 +3,7 @@ using UnityEngine;
 public class GetEventL : MonoBehaviour
 {
 
-	public BlacksmithManager hh;
+	public BlacksmithManager blacksmithManager;
 	
 	/// <summary>
 	/// Animation event target for the left side; it does nothing.

@@ -3,7 +3,7 @@ using UnityEngine;
 public class GetEventR : MonoBehaviour
 {
 
-	public BlacksmithManager hh;
+	public BlacksmithManager blacksmithManager;
 	
 	/// <summary>
 	/// Animation event target for the right side; it only writes to the log.
