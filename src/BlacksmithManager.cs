@@ -41,7 +41,7 @@ public class BlacksmithManager : MonoBehaviour
 	/// About 1/15 s. Both waits are cached and reused on every strike.
 	/// </summary>
 	private WaitForSeconds wfs2_30 = new WaitForSeconds(0.06666667f);
-	private Color _white = new Color(1,1,1,1);
+	private Color _white = Color.white;
 	private Color _transparent = new Color(1,1,1,0);
 
 	void Start () 
@@ -54,7 +54,7 @@ public class BlacksmithManager : MonoBehaviour
 
 		// Keeps the visible width at 20.4 units for any aspect ratio. For example, 1080x1920 gives
 		// size 18.13, and width = 2 * 18.13 * 1080/1920 = 20.4.
-		sizeCam = 10.2f * ((float)cameras[0].pixelHeight / (float)cameras[0].pixelWidth);
+		sizeCam = 10.2f * ((float)cameras[0].pixelHeight / cameras[0].pixelWidth);
 		for(int i = 0; i<cameras.Length; i++)
 		{
 			cameras[i].orthographicSize = sizeCam;

@@ -233,7 +233,7 @@ public class DailybonusManager : MonoBehaviour {
 				firstStartGame = true;
 				timerFormatted = "00h 00m 00s";
 			}
-			nextBonus.text = string.Empty + timerFormatted;
+			nextBonus.text = timerFormatted;
 		}
 	}
 	void Update() {

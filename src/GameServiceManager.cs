@@ -211,7 +211,7 @@ public class GameServiceManager : MonoBehaviour
 		S.playerSmallPhoto = SA_Singleton<UM_GameServiceManager>.instance.Player.SmallPhoto;
 		ZPlayerPrefs.SetString("PlayerSmallPhoto", S.playerSmallPhoto.ToString());
 		
-		rawSmallPhoto.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+		rawSmallPhoto.color = Color.white;
 		rawSmallPhoto.texture = S.playerSmallPhoto;
 	}
 
